@@ -1,0 +1,62 @@
+namespace Achievements
+{
+ public enum BinaryChoice
+ {
+  Disabled = 0,
+  Enabled = 1,
+ }
+
+ public struct ProviderCodes
+ {
+  public const string NoCode = "NO";
+  public const string LoCode = "LO";
+  public const string FbCode = "FB";
+  public const string GpCode = "GP";
+  public const string KgCode = "KG";
+ }
+
+ public enum ProgressLevel
+ {
+  /// <summary>
+  /// Unset is -1, so default(ProgressLevel), which is zero, means Stage0, not Unset.
+  /// </summary>
+  Unset = -1,
+  Stage0 = 0,
+  Stage1 = 1,
+  Stage2 = 2,
+  Stage3 = 3,
+ }
+
+ internal enum SwitchState
+ {
+  Off = 0,
+  On = 1,
+ }
+
+ public enum OptionSet
+ {
+  Option1 = 0,
+  Option2 = 1,
+  Option3 = 2,
+  Option4 = 3,
+  Option5 = 4,
+  Option6 = 5,
+ }
+
+ public interface IReportingService
+ {
+  void SetFlag(string key, bool value);
+  string GetValue(string key);
+  void Report(string message, string detail = null);
+  void Log(string message);
+ }
+
+ public enum PlayMode
+ {
+  /// <summary>
+  /// No member is zero, so default(PlayMode) is neither Once nor Loop.
+  /// </summary>
+  Once = 1,
+  Loop = 2,
+ }
+}

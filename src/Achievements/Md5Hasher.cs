@@ -1,0 +1,23 @@
+using UnityEngine;
+using System.Security.Cryptography;
+using System.Text;
+
+
+namespace Achievements
+{
+    public class Md5Hasher
+    {
+
+
+        public static string ComputeMd5Hex(string text)
+        {
+            byte[] source = Encoding.UTF8.GetBytes(text);
+
+            MD5 sha1 = MD5.Create();
+            byte[] bytes = sha1.ComputeHash(source);
+
+            return AnalyticsTracker.Instance.ToHexString(bytes,false);
+        }
+    }
+
+}
