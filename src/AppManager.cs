@@ -30,6 +30,9 @@ public class AppManager : MonoBehaviour
 
     void Start()
     {
+        // A web request that failed all its retries asks whether to try again.
+        Singleton<WebServiceClient>.Instance.RetryCallback = () => MessageBox.Instance.Open(BinaryChoice.YesNo, "Could not reach the server.\nTry again?", null, Singleton<WebServiceClient>.Instance.RetryRequest, () => { }, Vector3.zero);
+
         Singleton<StageDataManager>.Instance.LoadStageListFile();
 
         Singleton<GameDataManager>.Instance.LoadGameDataFile(true);
@@ -55,6 +58,12 @@ public class AppManager : MonoBehaviour
 
             }
         }
+    }
+
+    // Web responses are handled on the main thread, one a frame.
+    void Update()
+    {
+        Singleton<WebServiceClient>.Instance.ProcessResponse();
     }
 
     public void AppOnStart(string message)

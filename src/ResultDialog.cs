@@ -378,7 +378,7 @@ public class ResultDialog : MonoBehaviour
 		#endif
 		if(StageSceneManager.Instance != null)
 		{
-			Singleton<AnalyticsTracker>.Instance.AnalyticsSendEvent(StageSceneManager.Instance.googleAnalytics, "Result Dialog", "Rate Game", null, 1);
+			Singleton<AnalyticsTracker>.Instance.SendEventHit(StageSceneManager.Instance.googleAnalytics, "Result Dialog", "Rate Game", null, 1);
 		}
 	}
 	

@@ -59,7 +59,7 @@ public class StageSceneManager : MonoBehaviour {
 			AdManager.Instance.BannerView.Hide();
 
 		// Googl Analytics.
-		Singleton<AnalyticsTracker>.Instance.LogScreen(googleAnalytics, "Stage Scene");
+		Singleton<AnalyticsTracker>.Instance.SendScreenHit(googleAnalytics, "Stage Scene");
 		
 		Init();
 	}
@@ -115,7 +115,7 @@ public class StageSceneManager : MonoBehaviour {
 		Framework.Sound.SoundManager.Instance.PlayOneShot("stage_item_use");
 		boardMgr.EnableHintMode();
 
-		Singleton<AnalyticsTracker>.Instance.LogEvent(googleAnalytics, "Stage Scene", "Hint Item Button", null , 1);
+		Singleton<AnalyticsTracker>.Instance.SendEventHit(googleAnalytics, "Stage Scene", "Hint Item Button", null , 1);
 	}
 
 	/// <summary>
@@ -196,7 +196,7 @@ public class StageSceneManager : MonoBehaviour {
 				Framework.Sound.SoundManager.Instance.PlayOneShot("stage_block_shuffle");
 				boardMgr.ShuffleBlockBoard(1, true);
 				
-				Singleton<AnalyticsTracker>.Instance.LogEvent(googleAnalytics, "Stage Scene", "Shuffle Item Button", null , 1);
+				Singleton<AnalyticsTracker>.Instance.SendEventHit(googleAnalytics, "Stage Scene", "Shuffle Item Button", null , 1);
 			}
 									
 			// The cooldown also runs when coins are short.
@@ -225,7 +225,7 @@ public class StageSceneManager : MonoBehaviour {
 			
 			Singleton<GameDataManager>.Instance.SaveGameDataFile(true);
 		
-			Singleton<AnalyticsTracker>.Instance.LogEvent(googleAnalytics, "Stage Scene", "Bomb Item Button", null , 1);
+			Singleton<AnalyticsTracker>.Instance.SendEventHit(googleAnalytics, "Stage Scene", "Bomb Item Button", null , 1);
 		}
 	}
 
@@ -251,7 +251,7 @@ public class StageSceneManager : MonoBehaviour {
 			
 			Singleton<GameDataManager>.Instance.SaveGameDataFile(true);
 		
-			Singleton<AnalyticsTracker>.Instance.LogEvent(googleAnalytics, "Stage Scene", "Time Item Button", null , 1);
+			Singleton<AnalyticsTracker>.Instance.SendEventHit(googleAnalytics, "Stage Scene", "Time Item Button", null , 1);
 		}
 	}
 	
@@ -389,7 +389,7 @@ public class StageSceneManager : MonoBehaviour {
 	/// </summary>
 	void PlayBGM()
 	{
-		if (Singleton<SoundSettings>.Instance.Bgm)
+		if (Singleton<SoundSettings>.Instance.IsPlayMusic)
 		{
 			Framework.Sound.SoundManager.Instance.PlayBGM("bgm_stage");
 		}

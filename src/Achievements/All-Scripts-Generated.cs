@@ -4,6 +4,11 @@ namespace Achievements
  {
   Disabled = 0,
   Enabled = 1,
+  NORMAL = Disabled,
+  OK = Disabled,
+  YesNo = Enabled,
+  YESNO = Enabled,
+  OkOnly = Enabled,
  }
 
  public struct ProviderCodes
@@ -41,6 +46,12 @@ namespace Achievements
   Option4 = 3,
   Option5 = 4,
   Option6 = 5,
+  UseCombo = Option1,
+  UseFever = Option2,
+  Do1000Pair = Option3,
+  ClearStage2 = Option4,
+  ClearStage4 = Option5,
+  ClearPuzzle = Option6,
  }
 
  public interface IReportingService

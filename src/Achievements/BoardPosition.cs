@@ -1,0 +1,46 @@
+namespace Achievements
+{
+    /// <summary>
+    /// A cell of the board: x is the row, z the column.
+    /// </summary>
+    public struct BoardPosition
+    {
+        public int x;
+        public int z;
+
+        public BoardPosition(int x, int z)
+        {
+            this.x = x;
+            this.z = z;
+        }
+    }
+
+    public enum ETileType
+    {
+        Empty,
+        Normal,
+    }
+
+    /// <summary>
+    /// One cell's content: its code (equal codes pair up), where it lies, and whether it is empty.
+    /// </summary>
+    public class Tile
+    {
+        public int TileCode;
+        public BoardPosition Point;
+        public ETileType Type;
+    }
+
+    public static class ListArrayFactory
+    {
+        public static System.Collections.Generic.List<PathStep>[] CreateArray(int count)
+        {
+            return new System.Collections.Generic.List<PathStep>[count];
+        }
+    }
+
+    public static class GameObjectHolder
+    {
+        public static readonly UnityEngine.GameObject Value = null;
+    }
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+using System;
+using Achievements;
+
+/// <summary>
+/// 보상상자 다이얼로그. 한 시간마다 코인을 준다.
+/// </summary>
+public class RewardDialog : MonoBehaviour
+{
+	public const int REWARD_COIN = 100;
+
+	public UILabel timeLabel;
+
+	Action onClose;
+
+	public static RewardDialog Instance { get; set; }
+
+	[HideInInspector]
+	public bool IsOpened { get; set; }
+
+	void Awake() {
+		Instance = this;
+		gameObject.SetActive(false);
+	}
+
+	public void Open(Action onOk, Action onClose, bool isShowTouchBlock)
+	{
+		this.onClose = onClose;
+		transform.position = Vector3.zero;
+		IsOpened = true;
+		gameObject.SetActive(true);
+	}
+
+	public void Close()
+	{
+		onClose();
+		gameObject.SetActive(false);
+		IsOpened = false;
+	}
+
+	public void OnClose()
+	{
+		Close();
+	}
+
+	// 보상 받기: 받을 수 있을 때만 코인 지급, 받은 시간 저장 (타이머가 60:00부터 다시 시작).
+	public void OnClickReward()
+	{
+		Singleton<AnalyticsTracker>.Instance.PlaySoundClick();
+		if (!MainSceneManager.Instance.IsRewardEnabled)
+			return;
+
+		MainSceneManager.Instance.IsRewardEnabled = false;
+		MainSceneManager.Instance.AddCoin(REWARD_COIN);
+		Singleton<GameDataManager>.Instance.GetGameData().rewardTimestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		Singleton<GameDataManager>.Instance.SaveGameDataFile(true);
+		Close();
+	}
+}

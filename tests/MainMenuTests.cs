@@ -1,0 +1,114 @@
+using Achievements;
+using Billing;
+using UnityEngine;
+using Xunit;
+
+public class MainMenuTests
+{
+	// Launch, then the title's back key goes to the main menu.
+	static GameData StartMain()
+	{
+		World.Fresh();
+		World.Load("Loader");
+		World.Run("wait 3", "key escape", "wait 0.1");
+		Assert.Equal("MainScene", Engine.LoadedScene);
+		return Singleton<GameDataManager>.Instance.GetGameData();
+	}
+
+	static string Text(string label)
+	{
+		return GameObject.Find(label).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void HourlyRewardIsClaimedOnceAndTheTimerCountsDown()
+	{
+		var data = StartMain();
+		World.Run("wait 1");
+		Assert.True(MainSceneManager.Instance.IsRewardEnabled);
+		Assert.Equal("00:00", Text("TimeLabel"));
+		Assert.NotNull(GameObject.Find("RewardArrow"));
+
+		World.Run("call MainSceneManager OnClickReward", "call RewardDialog OnClickReward", "wait 1");
+		Assert.Equal(RewardDialog.REWARD_COIN, data.Coin);
+		Assert.Equal(RewardDialog.REWARD_COIN.ToString("N0"), Text("CoinLabel"));
+		Assert.InRange(System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - data.rewardTimestamp, 0, 5);
+		Assert.Matches(@"^(59:\d\d|60:00)$", Text("TimeLabel"));
+		Assert.Null(GameObject.Find("RewardArrow"));
+
+		World.Run("call MainSceneManager OnClickReward", "call RewardDialog OnClickReward");
+		Assert.Equal(RewardDialog.REWARD_COIN, data.Coin);
+	}
+
+	[Fact]
+	public void OnlyAPaidPurchaseAddsCoins()
+	{
+		var data = StartMain();
+		World.Run("call MainSceneManager OnClickShopButton", "call ShopDialog(Clone) OnClickProduct 0");
+		Assert.Equal(0, data.Coin);
+		Assert.True(MessageBox.Instance.IsOpened);
+
+		BillingPlugin.PayForTests(true);
+		try
+		{
+			World.Run("call MessageBox OnClickOk", "call ShopDialog(Clone) OnClickProduct 0");
+		}
+		finally
+		{
+			BillingPlugin.PayForTests(false);
+		}
+		Assert.Equal(500, data.Coin);
+		Assert.Equal("500", Text("CoinLabel"));
+		Assert.False(MessageBox.Instance.IsOpened);
+	}
+
+	[Fact]
+	public void HowToPlayOpensOnTheFirstStartOnly()
+	{
+		StartMain();
+		Assert.True(HowToPlayDialog.Instance.IsOpened);
+		World.Run("call HowToPlayDialog(Clone) OnClose");
+		World.Load("MainScene");
+		World.Run("wait 0.1");
+		Assert.True(HowToPlayDialog.Instance == null);
+	}
+
+	[Fact]
+	public void OnlyAnOpenStageStarts()
+	{
+		StartMain();
+		World.Run("call Stage_2 OnClick", "wait 0.1");
+		Assert.Equal("MainScene", Engine.LoadedScene);
+
+		World.Run("call Stage_1 OnClick");
+		Assert.Equal("StageScene", Engine.LoadedScene);
+		Assert.Equal(1, Singleton<StageDataManager>.Instance.CurrentStage);
+	}
+
+	[Fact]
+	public void BackKeyClosesTheMessageBoxFirstThenTheDialogs()
+	{
+		StartMain();
+		World.Run("call MainSceneManager OnClickShopButton", "call ShopDialog(Clone) OnClickProduct 0", "key escape");
+		Assert.False(MessageBox.Instance.IsOpened);
+		Assert.True(ShopDialog.Instance.IsOpened);
+		Assert.True(HowToPlayDialog.Instance.IsOpened);
+
+		World.Run("key escape", "key escape");
+		Assert.True(HowToPlayDialog.Instance == null);
+		Assert.True(ShopDialog.Instance == null);
+	}
+
+	[Fact]
+	public void BackKeyOnTheMainMenuAsksToQuitAndYesQuits()
+	{
+		StartMain();
+		World.Run("call HowToPlayDialog(Clone) OnClose", "key escape", "call MessageBox OnClickNo");
+		Assert.False(Engine.QuitRequested);
+
+		World.Run("key escape");
+		Assert.Equal(Localization.Get("Common_QuitTheGame"), Text("MessageText"));
+		World.Run("call MessageBox OnClickYes");
+		Assert.True(Engine.QuitRequested);
+	}
+}

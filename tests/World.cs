@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// The tests' fixture: a fresh engine and data folder, and the host's commands.
+public static class World
+{
+    public static string Fresh(string dataPath = null)
+    {
+        dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dataPath);
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+        Environment.SetEnvironmentVariable("PLAY_GAMES_SIGNIN", null);
+        Engine.Reset();
+        foreach (var t in typeof(Achievements.Singleton<>).Assembly.GetTypes())
+            if (t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null)
+                typeof(Achievements.Singleton<>).MakeGenericType(t)
+                    .GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        Scenes.Register();
+        return dataPath;
+    }
+
+    public static void Load(string scene)
+    {
+        Application.LoadLevel(scene);
+        Engine.Frame();
+    }
+
+    public static void Run(params string[] hostCommands)
+    {
+        foreach (var c in hostCommands) Program.Execute(c);
+    }
+}
