@@ -104,18 +104,4 @@ public class StageTests
 		Assert.True(Has("GameOverText") && Has("CenterRetryButton") && Has("CloseButton"));
 		Assert.False(Has("RewardBox0") || Has("RetryButton") || Has("Star1"));
 	}
-
-	[Fact]
-	public void ScratchH5()
-	{
-		Play(3, 100);
-		var b = Board;
-		System.Console.WriteLine("S3 tiles " + Tiles());
-		World.Run("call StageSceneManager OnClickHint");
-		System.Console.WriteLine("S3 hint " + b.IsHintMode + " " + Tiles() + " coin " + Data.Coin);
-		World.Run("call StageSceneManager OnClickBomb", "call Tile_3_3 OnClick");
-		System.Console.WriteLine("S3 bomb " + b.IsBombMode + " " + b.IsHintMode + " " + Tiles() + " coin " + Data.Coin + " pairs " + Data.pairCount);
-		World.Run("call StageSceneManager OnClickShuffle", "wait 0.6");
-		System.Console.WriteLine("S3 shuffle " + b.IsShuffling + " " + Tiles() + " coin " + Data.Coin);
-	}
 }
