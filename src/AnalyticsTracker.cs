@@ -83,6 +83,9 @@ public class AnalyticsTracker : Singleton<AnalyticsTracker>
 	{
 		LeanTween.delayedCall(delay, () =>
 		{
+			// The scene may have been left before the delay ran out.
+			if (sprite == null)
+				return;
 			sprite.gameObject.SetActive(true);
 			sprite.transform.localScale = scale;
 			LeanTween.scale(sprite.gameObject, new Vector3(1f, 1f, 1f), duration).setEase(LeanTweenType.easeOutElastic);
