@@ -6,42 +6,15 @@ using Framework.Sound;
 /// <summary>
 /// 옵션 다이얼로그. 음악/효과음 스위치.
 /// </summary>
-public class OptionDialog : MonoBehaviour
+public class OptionDialog : Dialog<OptionDialog>
 {
 	public UILabel musicLabel;
 	public UILabel soundLabel;
 
-	Action onClose;
-
-	public static OptionDialog Instance { get; set; }
-
-	[HideInInspector]
-	public bool IsOpened { get; set; }
-
-	void Awake() {
-		Instance = this;
-		gameObject.SetActive(false);
-	}
-
 	public void Open(Action onOk, Action onClose, bool isShowTouchBlock, bool isStageScene)
 	{
-		this.onClose = onClose;
-		transform.position = Vector3.zero;
-		IsOpened = true;
-		gameObject.SetActive(true);
+		Show(onClose);
 		ShowSwitches();
-	}
-
-	public void Close()
-	{
-		onClose();
-		gameObject.SetActive(false);
-		IsOpened = false;
-	}
-
-	public void OnClose()
-	{
-		Close();
 	}
 
 	public void OnClickMusic()

@@ -5,42 +5,15 @@ using Achievements;
 /// <summary>
 /// 보상상자 다이얼로그. 한 시간마다 코인을 준다.
 /// </summary>
-public class RewardDialog : MonoBehaviour
+public class RewardDialog : Dialog<RewardDialog>
 {
 	public const int REWARD_COIN = 100;
 
 	public UILabel timeLabel;
 
-	Action onClose;
-
-	public static RewardDialog Instance { get; set; }
-
-	[HideInInspector]
-	public bool IsOpened { get; set; }
-
-	void Awake() {
-		Instance = this;
-		gameObject.SetActive(false);
-	}
-
 	public void Open(Action onOk, Action onClose, bool isShowTouchBlock)
 	{
-		this.onClose = onClose;
-		transform.position = Vector3.zero;
-		IsOpened = true;
-		gameObject.SetActive(true);
-	}
-
-	public void Close()
-	{
-		onClose();
-		gameObject.SetActive(false);
-		IsOpened = false;
-	}
-
-	public void OnClose()
-	{
-		Close();
+		Show(onClose);
 	}
 
 	// 보상 받기: 받을 수 있을 때만 코인 지급, 받은 시간 저장 (타이머가 60:00부터 다시 시작).
