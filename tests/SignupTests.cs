@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using Achievements;
@@ -9,14 +8,15 @@ using Xunit;
 public class SignupTests : IDisposable
 {
 	readonly string savedUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-	readonly HttpListener server;
+	readonly string url;
+	HttpListener server;
 
 	// The server stand-in on a free loopback port, then launch to the title's sign-up dialog.
 	public SignupTests()
 	{
 		var probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
-		string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+		url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
 		probe.Stop();
 		server = GameServer.Program.Start(url);
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
@@ -34,6 +34,11 @@ public class SignupTests : IDisposable
 	static void SignUp(string id, Func<bool> answered)
 	{
 		World.Run("type idInput " + id, "type passwordInput pw1", "type passwordConfirmInput pw1", "call SignupDialog OnClickUserSignupConfirm");
+		Until(answered);
+	}
+
+	static void Until(Func<bool> answered)
+	{
 		for (int i = 0; i < 50 && !answered(); i++)
 			World.Run("wait 0.1");
 	}
@@ -53,20 +58,31 @@ public class SignupTests : IDisposable
 	}
 
 	[Fact]
+	public void WhenTheRetriesRunOutYesSendsTheSignUpAgainAndNoDropsIt()
+	{
+		server.Close();
+		SignUp("neo", () => MessageBox.Instance.IsOpened);
+		Assert.Equal("Could not reach the server.\nTry again?", MessageBox.Instance.textLabel.text);
+		server = GameServer.Program.Start(url);
+		World.Run("call MessageBox OnClickYes");
+		Until(() => Engine.LoadedScene == "MainScene");
+		Assert.Equal("neo", GameManager.Instance.UserData.User.id);
+
+		server.Close();
+		World.Load("TitleScene");
+		World.Run("call TitleSceneManager OnClickSignup");
+		SignUp("trinity", () => MessageBox.Instance.IsOpened);
+		World.Run("call MessageBox OnClickNo");
+		server = GameServer.Program.Start(url);
+		SignUp("morpheus", () => Engine.LoadedScene == "MainScene");
+		Assert.Equal("morpheus", GameManager.Instance.UserData.User.id);
+	}
+
+	[Fact]
 	public void EmptyIdShowsItsMessageAndSendsNothing()
 	{
-		var saved = Console.Out;
-		var log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			World.Run("type passwordInput pw1", "type passwordConfirmInput pw1", "call SignupDialog OnClickUserSignupConfirm", "wait 0.5");
-		}
-		finally
-		{
-			Console.SetOut(saved);
-		}
+		string log = World.Logged("type passwordInput pw1", "type passwordConfirmInput pw1", "call SignupDialog OnClickUserSignupConfirm", "wait 0.5");
 		Assert.Equal("[ID]를 입력해 주세요.", MessageBox.Instance.textLabel.text);
-		Assert.DoesNotContain("WebService Request", log.ToString());
+		Assert.DoesNotContain("WebService Request", log);
 	}
 }

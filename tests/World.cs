@@ -34,4 +34,21 @@ public static class World
     {
         foreach (var c in hostCommands) Program.Execute(c);
     }
+
+    // Runs the host's commands and returns what the game and its stand-ins printed meanwhile.
+    public static string Logged(params string[] hostCommands)
+    {
+        var saved = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            Run(hostCommands);
+        }
+        finally
+        {
+            Console.SetOut(saved);
+        }
+        return log.ToString();
+    }
 }

@@ -85,10 +85,10 @@ namespace Achievements
                 {
                     
 
+                    // The failed request stays first in the list for RetryRequest or DropRequest.
                     RetryCallback();
                 }
 
-                requestList.RemoveAt(0);
                 return -1;
             }
 
@@ -125,6 +125,12 @@ namespace Achievements
                 request.Thread = new Thread(request.ThreadProcess);
                 request.Thread.Start();
             }
+        }
+
+        public void DropRequest()
+        {
+            if (requestList.Count > 0)
+                requestList.RemoveAt(0);
         }
 
         #region 변수들
