@@ -41,9 +41,11 @@ public class CloudDataManager : Singleton<CloudDataManager> {
             CloudData.openStage = gameData.OpenStage;
             isCloudDataDirty = true;
         }
-        else if (gameData.OpenStage < CloudData.openStage)
+        // An out-of-range cloud open stage does not reach the local data.
+        else if (gameData.OpenStage < CloudData.openStage && CloudData.openStage - 1 <= Singleton<StageDataManager>.Instance.StageListData.stages.Length)
         {
             gameData.OpenStage = CloudData.openStage;
+            Singleton<StageDataManager>.Instance.OpenStage = gameData.OpenStage;
             isGameDataDirty = true;
         }
 
@@ -52,13 +54,6 @@ public class CloudDataManager : Singleton<CloudDataManager> {
         if (gameData.OpenStage < 0 || gameData.OpenStage - 1 > Singleton<StageDataManager>.Instance.StageListData.stages.Length)
         {
             isCloudDataDirty = false;
-        }
-
-        // Local values were already overwritten above; clearing this flag only stops the local
-        // save.
-        if (CloudData.openStage < 0 || CloudData.openStage - 1 > Singleton<StageDataManager>.Instance.StageListData.stages.Length)
-        {
-            isGameDataDirty = false;
         }
 
 
@@ -246,15 +241,12 @@ public class CloudDataManager : Singleton<CloudDataManager> {
     {
         if (status == SavedGameRequestStatus.Success)
         {
-            if (data == null)
-                return;
-
-            string dataString = Singleton<AnalyticsTracker>.Instance.ConvertFromBytesToString(data);
-            if (string.IsNullOrEmpty(dataString))
-                return;
-
-            // Replaces CloudData entirely, including the checksum that MergeWith checks next.
-            CloudData = JsonReader.Deserialize<CloudData>(dataString);
+            string dataString = data == null ? null : Singleton<AnalyticsTracker>.Instance.ConvertFromBytesToString(data);
+            // Replaces CloudData entirely, including the checksum that MergeWith checks next. An
+            // empty cloud save (none written yet) keeps the CloudData held so far, whose merge
+            // leaves the local data as it is.
+            if (!string.IsNullOrEmpty(dataString))
+                CloudData = JsonReader.Deserialize<CloudData>(dataString);
 
             MergeWith(ref Singleton<GameDataManager>.Instance.HashedGameData.data);
             // Better cloud values are saved locally and MainScene is reloaded to show them. The

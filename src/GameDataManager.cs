@@ -21,7 +21,8 @@ public class GameDataManager : Singleton<GameDataManager>
 		return HashedGameData.data;
 	}
 
-	// A missing, undecryptable or tampered file gives fresh data.
+	// A missing, undecryptable or tampered file gives fresh data. StageDataManager holds the
+	// loaded open stage from here on, for the progress reports.
 	public void LoadGameDataFile(bool isEncrypted)
 	{
 		try
@@ -31,6 +32,7 @@ public class GameDataManager : Singleton<GameDataManager>
 			if (loaded.hash == Md5Hasher.ComputeMd5Hex(JsonWriter.Serialize(loaded.data)))
 			{
 				HashedGameData = loaded;
+				Singleton<StageDataManager>.Instance.OpenStage = loaded.data.OpenStage;
 				return;
 			}
 			Debug.Log("GameData hash mismatch");
@@ -43,6 +45,7 @@ public class GameDataManager : Singleton<GameDataManager>
 		HashedGameData = new HashedGameData();
 		HashedGameData.data = new GameData();
 		HashedGameData.data.stageClearGrades = new int[Singleton<StageDataManager>.Instance.StageListData.stages.Length];
+		Singleton<StageDataManager>.Instance.OpenStage = HashedGameData.data.OpenStage;
 	}
 
 	public void SaveGameDataFile(bool isEncrypted)
