@@ -28,6 +28,8 @@ public class BoardManager : MonoBehaviour {
 	float lastMatchTime = -100f;
 	float feverEndTime;
 	int combo;
+	// Set when the stage is cleared or over: it stays ended, whatever sets StageState Active.
+	bool isEnded;
 	System.Random random = new System.Random();
 
 	public bool IsHintMode { get { return hintTiles != null; } }
@@ -60,18 +62,21 @@ public class BoardManager : MonoBehaviour {
 	}
 
 	// '.' is empty, a digit a block of that code; the stage's rows keep an empty ring around
-	// the blocks, so routes may run along the edge.
+	// the blocks, so routes may run along the edge. z is the row; x counts a row's cells from
+	// its right end, as it runs leftwards (GetWorldSpacePostion). Tiles are named by row and column.
 	void BuildBoard(string[] rows) {
-		allTiles = new Tile[rows.Length, rows[0].Length];
-		for (int x = 0; x < rows.Length; x++) {
-			for (int z = 0; z < rows[0].Length; z++) {
-				Tile tile = new Tile { Point = new BoardPosition(x, z), TileCode = rows[x][z] - '0', Type = rows[x][z] == '.' ? ETileType.Empty : ETileType.Normal };
+		int width = rows[0].Length;
+		allTiles = new Tile[width, rows.Length];
+		for (int z = 0; z < rows.Length; z++) {
+			for (int column = 0; column < width; column++) {
+				int x = width - 1 - column;
+				Tile tile = new Tile { Point = new BoardPosition(x, z), TileCode = rows[z][column] - '0', Type = rows[z][column] == '.' ? ETileType.Empty : ETileType.Normal };
 				allTiles[x, z] = tile;
 				if (tile.Type == ETileType.Empty)
 					continue;
 
 				GameObject tileObj = NGUITools.AddChild(gameObject, tilePrefab);
-				tileObj.name = "Tile_" + x + "_" + z;
+				tileObj.name = "Tile_" + z + "_" + column;
 				tileObj.transform.localPosition = GetWorldSpacePostion(tile.Point);
 				TileObject tileObject = tileObj.GetComponent<TileObject>();
 				tileObject.Tile = tile;
@@ -80,11 +85,11 @@ public class BoardManager : MonoBehaviour {
 				tiles.Add(tileObject);
 			}
 		}
-		Singleton<PathFinder>.Instance.Initialize(rows.Length, rows[0].Length);
+		Singleton<PathFinder>.Instance.Initialize(width, rows.Length);
 	}
 
 	void Update() {
-		if (StageState.State != StateController.ControllerState.Active)
+		if (StageState.State != StateController.ControllerState.Active || isEnded)
 			return;
 		RealPlayTime += Time.deltaTime;
 		remainTime -= Time.deltaTime;
@@ -93,12 +98,15 @@ public class BoardManager : MonoBehaviour {
 			GameOver();
 	}
 
+	// x runs leftwards across the screen and z down it, so that PathManager's pieces face the way
+	// the line goes: PathFinder's x - 1 move (Stage0) gets the right-facing pieces, z - 1
+	// (Stage1) the top-facing ones.
 	public static Vector3 GetWorldSpacePostion(BoardPosition position) {
-		return new Vector3(position.z * TILE_WIDTH, -position.x * TILE_HEIGHT, 0f);
+		return new Vector3(-position.x * TILE_WIDTH, -position.z * TILE_HEIGHT, 0f);
 	}
 
 	public void OnTileClick(TileObject tileObject) {
-		if (StageState.State != StateController.ControllerState.Active || IsShuffling || tileObject.Tile.Type == ETileType.Empty)
+		if (StageState.State != StateController.ControllerState.Active || isEnded || IsShuffling || tileObject.Tile.Type == ETileType.Empty)
 			return;
 
 		TileObject first = selectedTile;
@@ -164,9 +172,9 @@ public class BoardManager : MonoBehaviour {
 	}
 
 	// After a removal: an empty board clears the stage; a board with no connectable pair
-	// shuffles for free. Idle means the stage has already ended.
+	// shuffles for free.
 	void CheckBoard() {
-		if (StageState.State == StateController.ControllerState.Idle)
+		if (isEnded)
 			return;
 		if (tiles.Count == 0)
 			StageClear();
@@ -184,8 +192,9 @@ public class BoardManager : MonoBehaviour {
 
 	public void EnableHintMode() {
 		hintTiles = FindConnectablePair();
-		foreach (TileObject tileObject in hintTiles)
-			tileObject.SetMark(true);
+		if (IsHintMode)
+			foreach (TileObject tileObject in hintTiles)
+				tileObject.SetMark(true);
 	}
 
 	void ClearHint() {
@@ -195,8 +204,8 @@ public class BoardManager : MonoBehaviour {
 		hintTiles = null;
 	}
 
-	// Mixes the remaining blocks' codes until a connectable pair exists. The shuffle item
-	// (isItem) pays for it here.
+	// Mixes the remaining blocks' codes until a connectable pair exists (an empty board has
+	// none to find). The shuffle item (isItem) pays for it here.
 	public void ShuffleBlockBoard(int shuffleCount, bool isItem) {
 		if (isItem) {
 			StageSceneManager.Instance.AddCoin(-RewardTables.SHUFFLE_COIN_DECREASE);
@@ -216,7 +225,7 @@ public class BoardManager : MonoBehaviour {
 					tiles[j].Tile.TileCode = code;
 				}
 			}
-		} while (FindConnectablePair() == null);
+		} while (tiles.Count > 0 && FindConnectablePair() == null);
 
 		foreach (TileObject tileObject in tiles)
 			tileObject.SetMark(false);
@@ -239,6 +248,7 @@ public class BoardManager : MonoBehaviour {
 	// left reaches, at most 3.
 	void StageClear() {
 		StageState.State = StateController.ControllerState.Idle;
+		isEnded = true;
 		float percent = remainTime * 100f / timeLimit;
 		StageClearGrade = 1;
 		foreach (int cutoff in Singleton<StageDataManager>.Instance.StageData.gradeCutoffs)
@@ -258,8 +268,12 @@ public class BoardManager : MonoBehaviour {
 		EffectSpawner.Instance.Spawn(clearEffectPrefab, gameObject, Vector3.zero).name = "ClearEffectObject";
 	}
 
+	// The pairs' coins that the result shows are credited on a game over too.
 	void GameOver() {
 		StageState.State = StateController.ControllerState.Idle;
+		isEnded = true;
+		StageSceneManager.Instance.AddCoin(RewardCoinValue);
+		Singleton<GameDataManager>.Instance.SaveGameDataFile(true);
 		SoundManager.Instance.PlayOneShot("stage_game_over");
 		SoundManager.Instance.PlayOneShot("stage_game_over_voice");
 		EffectSpawner.Instance.Spawn(gameOverEffectPrefab, gameObject, Vector3.zero).name = "GameOverEffectObject";

@@ -22,13 +22,30 @@ public class StageTests
 	}
 
 	// Stage 1's pairs lie side by side: tapping each pair clears it, then the result opens.
-	static void ClearStage1()
+	// Returns what the commands given right after the last pair printed.
+	static string ClearStage1(params string[] rightAfter)
 	{
 		World.Run("wait 0.1");
-		for (int x = 1; x <= 4; x++)
-			for (int z = 1; z <= 4; z++)
-				World.Run("call Tile_" + x + "_" + z + " OnClick");
+		for (int row = 1; row <= 4; row++)
+			for (int column = 1; column <= 4; column++)
+				World.Run("call Tile_" + row + "_" + column + " OnClick");
+		string log = World.Logged(rightAfter);
 		Engine.RunFor(2);
+		return log;
+	}
+
+	// Taps a pair and returns the match line's pieces, from the first tile to the second.
+	static Transform[] Line(string first, string second)
+	{
+		World.Run("call " + first + " OnClick", "call " + second + " OnClick");
+		Transform[] pieces = GameObject.Find("MatchPath").transform.Cast<Transform>().ToArray();
+		World.Run("wait 0.2");
+		return pieces;
+	}
+
+	static string Names(Transform[] pieces)
+	{
+		return string.Join(",", pieces.Select(p => p.name.Replace("(Clone)", "")));
 	}
 
 	static string Tiles()
@@ -46,6 +63,23 @@ public class StageTests
 		Assert.False(Has("Tile_1_1") || Has("Tile_1_5"));
 		Assert.Equal(RewardTables.PAIR_SCORE, Board.ScoreValue);
 		Assert.Equal(1, Data.pairCount);
+	}
+
+	// x runs across the screen and z down it; PathManager's pieces name the sides they join.
+	[Fact]
+	public void TheMatchLineRunsAlongTheRouteWithPiecesFacingTheWayItGoes()
+	{
+		Play(1);
+		Assert.Equal("PathRightHeadLine,PathLeftHeadLine", Names(Line("Tile_1_3", "Tile_1_4")));
+
+		Play(2);
+		Line("Tile_1_1", "Tile_1_5");
+		Line("Tile_1_2", "Tile_1_6");
+		Vector3 start = GameObject.Find("Tile_2_1").transform.position, end = GameObject.Find("Tile_2_6").transform.position;
+		Transform[] line = Line("Tile_2_1", "Tile_2_6");
+		Assert.Equal("PathTopHeadLine,PathVLine,PathRightBottomLine,PathHLine,PathHLine,PathHLine,PathHLine,PathLeftBottomLine,PathVLine,PathTopHeadLine", Names(line));
+		Assert.Equal(new[] { start, start + new Vector3(0f, 72f, 0f), start + new Vector3(0f, 144f, 0f), start + new Vector3(60f, 144f, 0f), end },
+			new[] { line[0].position, line[1].position, line[2].position, line[3].position, line[9].position });
 	}
 
 	[Fact]
@@ -79,6 +113,19 @@ public class StageTests
 		Assert.InRange(GameObject.Find("TimeProgressBar").GetComponent<UISprite>().fillAmount, 0.99f, 1f);
 	}
 
+	// Hint and shuffle find no tiles after the last pair; with the coins then short, the box's
+	// No sets the board Active during the clear effect, and the stage stays cleared.
+	[Fact]
+	public void ItemsAfterTheLastPairNeitherThrowNorHangAndAClearedStageStaysCleared()
+	{
+		Play(1, RewardTables.HINT_COIN_DECREASE + RewardTables.SHUFFLE_COIN_DECREASE);
+		string log = ClearStage1("call StageSceneManager OnClickHint", "call StageSceneManager OnClickShuffle", "wait 0.3", "call StageSceneManager OnClickHint", "call MessageBox OnClickNo");
+		Assert.DoesNotContain("Exception", log);
+		Engine.RunFor(60);
+		Assert.True(Has("ClearGameText"));
+		Assert.False(Has("GameOverText"));
+	}
+
 	[Fact]
 	public void EveryThirdPlayShowsTheInterstitialBeforeTheNextScene()
 	{
@@ -97,11 +144,14 @@ public class StageTests
 	}
 
 	[Fact]
-	public void GameOverShowsTheCentreRetryAndNoRewardBoxes()
+	public void GameOverShowsTheCentreRetryAndNoRewardBoxesAndCreditsTheCoinsItShows()
 	{
 		Play(1);
+		World.Run("call Tile_1_1 OnClick", "call Tile_1_2 OnClick");
 		Engine.RunFor(62);
 		Assert.True(Has("GameOverText") && Has("CenterRetryButton") && Has("CloseButton"));
 		Assert.False(Has("RewardBox0") || Has("RetryButton") || Has("Star1"));
+		Singleton<GameDataManager>.Instance.LoadGameDataFile(true);
+		Assert.Equal(new[] { RewardTables.PAIR_COIN, RewardTables.PAIR_COIN }, new[] { int.Parse(GameObject.Find("ResultCoin").GetComponent<UILabel>().text), Data.Coin });
 	}
 }

@@ -1,7 +1,7 @@
 namespace Achievements
 {
     /// <summary>
-    /// A cell of the board: x is the row, z the column.
+    /// A cell of the board: x runs (leftwards) across the screen, z down it.
     /// </summary>
     public struct BoardPosition
     {
