@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Achievements;
 using Billing;
 using UnityEngine;
@@ -6,9 +8,9 @@ using Xunit;
 public class MainMenuTests
 {
 	// Launch, then the title's back key goes to the main menu.
-	static GameData StartMain()
+	static GameData StartMain(string path = null)
 	{
-		World.Fresh();
+		World.Fresh(path);
 		World.Load("Loader");
 		World.Run("wait 3", "key escape", "wait 0.1");
 		Assert.Equal("MainScene", Engine.LoadedScene);
@@ -60,6 +62,37 @@ public class MainMenuTests
 		Assert.Equal(500, data.Coin);
 		Assert.Equal("500", Text("CoinLabel"));
 		Assert.False(MessageBox.Instance.IsOpened);
+	}
+
+	[Fact]
+	public void MusicAndSoundSwitchedOffStopTheMusicAndStayOffAfterANewLaunch()
+	{
+		string path = World.Fresh();
+		StartMain(path);
+		World.Run("call HowToPlayDialog(Clone) OnClose", "call MainSceneManager OnClickOptionButton");
+		Assert.Contains("Sound stopped bgm_main", World.Logged("call OptionDialog(Clone) OnClickMusic", "call OptionDialog(Clone) OnClickSound"));
+		Assert.Equal("OFF OFF", Text("MusicSwitch") + " " + Text("SoundSwitch"));
+		World.Run("call OptionDialog(Clone) OnClose");
+
+		World.Fresh(path);
+		World.Load("Loader");
+		Assert.DoesNotContain("Sound ", World.Logged("wait 3", "key escape", "wait 0.1", "call MainSceneManager OnClickOptionButton"));
+		Assert.Equal("OFF OFF", Text("MusicSwitch") + " " + Text("SoundSwitch"));
+	}
+
+	// More games, share, comment and Facebook, in that order; the share carries the title and
+	// the store address that the comment button opens.
+	[Fact]
+	public void LinkButtonsOpenTheirAddresses()
+	{
+		StartMain();
+		string[] opened = World.Logged("call MainSceneManager OnClickMoreGamesButton", "call MainSceneManager OnClickShareButton", "call MainSceneManager OnClickCommentButton", "call MainSceneManager OnClickFacebookButton")
+			.Split('\n').Where(l => l.StartsWith("OpenURL ")).Select(l => l.Substring(8).Trim()).ToArray();
+		Assert.Equal(4, opened.Length);
+		Assert.StartsWith("market://search?q=pub:", opened[0]);
+		Assert.StartsWith("https://play.google.com/store/apps/details?id=", opened[2]);
+		Assert.Equal("intent:#Intent;action=android.intent.action.SEND;type=text/plain;S.android.intent.extra.TEXT=" + Uri.EscapeDataString(Localization.Get("Common_Title") + " - " + opened[2]) + ";end", opened[1]);
+		Assert.StartsWith("https://www.facebook.com/", opened[3]);
 	}
 
 	[Fact]

@@ -12,7 +12,7 @@ namespace UnityEngine
         public bool loop;
 
         public void Play() => Console.WriteLine("Sound " + clip + (loop ? " (loop)" : ""));
-        public void Stop() { }
+        public void Stop() => Console.WriteLine("Sound stopped " + clip);
         public void PlayOneShot(AudioClip clip) => Console.WriteLine("Sound " + clip);
     }
 
