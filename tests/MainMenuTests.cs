@@ -10,9 +10,7 @@ public class MainMenuTests
 	// Launch, then the title's back key goes to the main menu.
 	static GameData StartMain(string path = null)
 	{
-		World.Fresh(path);
-		World.Load("Loader");
-		World.Run("wait 3", "key escape", "wait 0.1");
+		World.ToMainMenu(path);
 		Assert.Equal("MainScene", Engine.LoadedScene);
 		return Singleton<GameDataManager>.Instance.GetGameData();
 	}
@@ -74,9 +72,7 @@ public class MainMenuTests
 		Assert.Equal("OFF OFF", Text("MusicSwitch") + " " + Text("SoundSwitch"));
 		World.Run("call OptionDialog(Clone) OnClose");
 
-		World.Fresh(path);
-		World.Load("Loader");
-		Assert.DoesNotContain("Sound ", World.Logged("wait 3", "key escape", "wait 0.1", "call MainSceneManager OnClickOptionButton"));
+		Assert.DoesNotContain("Sound ", World.ToMainMenu(path, "call MainSceneManager OnClickOptionButton"));
 		Assert.Equal("OFF OFF", Text("MusicSwitch") + " " + Text("SoundSwitch"));
 	}
 

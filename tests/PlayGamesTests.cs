@@ -59,18 +59,10 @@ public class PlayGamesTests
 		Assert.Equal(new[] { "YOUR_OPEN_STAGE_LEADERBOARD_ID 250", "YOUR_CLEAR_GRADE_LEADERBOARD_ID 500", "ACH_OPENSTAGE_1 100", "ACH_OPENSTAGE_100 100", "ACH_OPENSTAGE_200 100" }, recorder.Reports);
 	}
 
-	// Launches the game on that data folder, then the title's back key goes to the main menu.
-	static string ToMainMenu(string path, params string[] then)
-	{
-		World.Fresh(path);
-		World.Load("Loader");
-		return World.Logged(new[] { "wait 3", "key escape", "wait 0.1" }.Concat(then).ToArray());
-	}
-
 	[Fact]
 	public void AchievementsOnAFirstSignInWithNoCloudSaveOpenAndTheLoadingPanelHides()
 	{
-		string log = ToMainMenu(null, "call MainSceneManager OnClickAchievementButton");
+		string log = World.ToMainMenu(null, "call MainSceneManager OnClickAchievementButton");
 		Assert.Contains("Play Games achievements:", log);
 		Assert.False(UIManager.Instance.loadingPanel.activeSelf);
 	}
@@ -85,7 +77,7 @@ public class PlayGamesTests
 		Singleton<GameDataManager>.Instance.SaveGameDataFile(true);
 		Singleton<LoginState>.Instance.IsGooglePlusSignedIn = true;
 
-		Assert.Contains("YOUR_OPEN_STAGE_LEADERBOARD_ID 2" + Environment.NewLine, ToMainMenu(path));
+		Assert.Contains("YOUR_OPEN_STAGE_LEADERBOARD_ID 2" + Environment.NewLine, World.ToMainMenu(path));
 	}
 
 	[Fact]
@@ -94,7 +86,7 @@ public class PlayGamesTests
 		string path = World.Fresh();
 		Directory.CreateDirectory(Path.Combine(path, "SavedGames"));
 		File.WriteAllText(Path.Combine(path, "SavedGames", "AutoSaved"), "{\"checksumData\":\"OK\",\"openStage\":99,\"stageClearGrades\":[0,0,0],\"comboCount\":1}");
-		ToMainMenu(path, "call MainSceneManager OnClickGooglePlusButton", "wait 0.1");
+		World.ToMainMenu(path, "call MainSceneManager OnClickGooglePlusButton", "wait 0.1");
 
 		var data = Singleton<GameDataManager>.Instance.GetGameData();
 		Assert.Equal(new[] { 1, 1 }, new[] { data.OpenStage, data.comboCount });
@@ -105,8 +97,7 @@ public class PlayGamesTests
 	public void MenuSignInIsRememberedAndARefusedSignInAtLaunchClearsIt()
 	{
 		string path = World.Fresh();
-		World.Load("Loader");
-		World.Run("wait 3", "key escape", "wait 0.1", "call MainSceneManager OnClickGooglePlusButton", "wait 0.1");
+		World.ToMainMenu(path, "call MainSceneManager OnClickGooglePlusButton", "wait 0.1");
 		Assert.True(Singleton<LoginState>.Instance.IsGooglePlusSignedIn);
 
 		World.Fresh(path);

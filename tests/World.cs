@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -33,6 +34,15 @@ public static class World
     public static void Run(params string[] hostCommands)
     {
         foreach (var c in hostCommands) Program.Execute(c);
+    }
+
+    // Launches the game on that data folder (a new one for null), the title's back key goes to
+    // the main menu, then the commands given; returns what was printed after the first frame.
+    public static string ToMainMenu(string dataPath, params string[] then)
+    {
+        Fresh(dataPath);
+        Load("Loader");
+        return Logged(new[] { "wait 3", "key escape", "wait 0.1" }.Concat(then).ToArray());
     }
 
     // Runs the host's commands and returns what the game and its stand-ins printed meanwhile.
