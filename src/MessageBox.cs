@@ -42,11 +42,8 @@ public class MessageBox : MonoBehaviour
 		gameObject.SetActive(true);
 	}
 
-	public void Close()
-	{
-		gameObject.SetActive(false);
-		IsOpened = false;
-	}
+	// 뒤로 키로 닫기: Yes/No 박스는 No로 답한다 (OK 박스는 onNo가 없어 닫기만 한다).
+	public void Close() { Answer(onNo); }
 
 	// 먼저 닫고 콜백 실행 (콜백이 새 메시지 박스를 열 수 있음).
 	public void OnClickOk() { Answer(onOk); }
@@ -55,7 +52,8 @@ public class MessageBox : MonoBehaviour
 
 	void Answer(Action callback)
 	{
-		Close();
+		gameObject.SetActive(false);
+		IsOpened = false;
 		if (callback != null) callback();
 	}
 }

@@ -100,7 +100,7 @@ public class StageTests
 	{
 		Play(2, 5);
 		string board = Tiles();
-		World.Run("call StageSceneManager OnClickShuffle", "call MessageBox OnClickNo", "call StageSceneManager OnClickBomb", "call MessageBox OnClickNo");
+		World.Run("call StageSceneManager OnClickShuffle", "call MessageBox OnClickNo", "call StageSceneManager OnClickBomb", "key escape");
 		Assert.Equal(board, Tiles());
 		Assert.Equal(5, Data.Coin);
 		Assert.False(Board.IsBombMode);
