@@ -247,8 +247,6 @@ public class BoardManager : MonoBehaviour {
 	// The grade is 1 plus the number of gradeCutoffs (percent of the time bar) that the time
 	// left reaches, at most 3.
 	void StageClear() {
-		StageState.State = StateController.ControllerState.Idle;
-		isEnded = true;
 		float percent = remainTime * 100f / timeLimit;
 		StageClearGrade = 1;
 		foreach (int cutoff in Singleton<StageDataManager>.Instance.StageData.gradeCutoffs)
@@ -261,22 +259,26 @@ public class BoardManager : MonoBehaviour {
 		gameData.stageClearGrades[stage - 1] = Math.Max(gameData.stageClearGrades[stage - 1], StageClearGrade);
 		gameData.OpenStage = Math.Max(gameData.OpenStage, stage + 1);
 		gameData.stageCount++;
-		StageSceneManager.Instance.AddCoin(RewardCoinValue);
-		Singleton<GameDataManager>.Instance.SaveGameDataFile(true);
+		EndStage();
 
 		SoundManager.Instance.PlayOneShot("stage_clear");
 		EffectSpawner.Instance.Spawn(clearEffectPrefab, gameObject, Vector3.zero).name = "ClearEffectObject";
 	}
 
-	// The pairs' coins that the result shows are credited on a game over too.
 	void GameOver() {
+		EndStage();
+		SoundManager.Instance.PlayOneShot("stage_game_over");
+		SoundManager.Instance.PlayOneShot("stage_game_over_voice");
+		EffectSpawner.Instance.Spawn(gameOverEffectPrefab, gameObject, Vector3.zero).name = "GameOverEffectObject";
+	}
+
+	// A cleared or lost stage ends: the pairs' coins that the result shows are credited, and
+	// the game data is saved.
+	void EndStage() {
 		StageState.State = StateController.ControllerState.Idle;
 		isEnded = true;
 		StageSceneManager.Instance.AddCoin(RewardCoinValue);
 		Singleton<GameDataManager>.Instance.SaveGameDataFile(true);
-		SoundManager.Instance.PlayOneShot("stage_game_over");
-		SoundManager.Instance.PlayOneShot("stage_game_over_voice");
-		EffectSpawner.Instance.Spawn(gameOverEffectPrefab, gameObject, Vector3.zero).name = "GameOverEffectObject";
 	}
 
 	public void OnClearEffectEnd() {
