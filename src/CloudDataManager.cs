@@ -36,7 +36,8 @@ public class CloudDataManager : Singleton<CloudDataManager> {
             return;
         }
 
-        if (gameData.OpenStage > CloudData.openStage)
+        // An out-of-range local open stage does not reach the cloud data.
+        if (gameData.OpenStage > CloudData.openStage && gameData.OpenStage - 1 <= Singleton<StageDataManager>.Instance.StageListData.stages.Length)
         { 
             CloudData.openStage = gameData.OpenStage;
             isCloudDataDirty = true;
@@ -49,8 +50,8 @@ public class CloudDataManager : Singleton<CloudDataManager> {
             isGameDataDirty = true;
         }
 
-        // Cancels the cloud write when the merged open stage is out of range. With 100 stages, 101
-        // is accepted and 102 is rejected (101 > 100).
+        // Cancels the cloud write so far when the merged open stage is out of range. With 100
+        // stages, 101 is accepted and 102 is rejected (101 > 100).
         if (gameData.OpenStage < 0 || gameData.OpenStage - 1 > Singleton<StageDataManager>.Instance.StageListData.stages.Length)
         {
             isCloudDataDirty = false;
@@ -175,6 +176,11 @@ public class CloudDataManager : Singleton<CloudDataManager> {
     {
         if (status != SavedGameRequestStatus.Success)
         {
+            // A load's loading gauge is hidden here, as no read follows.
+            if (UIManager.Instance != null)
+            {
+                UIManager.Instance.HideLoading();
+            }
             return;
         }
 

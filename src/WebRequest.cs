@@ -25,6 +25,8 @@ public class WebRequest
         try
         {
             string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:8080/";
+            if (IsHttps)
+                url = "https" + url.Substring(url.IndexOf(':'));
             HttpWebRequest request = (HttpWebRequest)System.Net.WebRequest.Create(url + Path);
             request.Method = "POST";
             request.ContentType = "application/json";

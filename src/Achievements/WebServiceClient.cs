@@ -30,7 +30,7 @@ namespace Achievements
         public void SendRequest(string path, WebServiceClient.ResponseHandler responseCallback, bool isHttps = false)
         {
             string requestData = JsonFx.Json.JsonWriter.Serialize(fields);
-            SendRequest(requestData, path, responseCallback, false);
+            SendRequest(requestData, path, responseCallback, isHttps);
         }
 
         public void SendRequest(string requestData, string path, WebServiceClient.ResponseHandler responseCallback, bool isHttps = false)
@@ -85,8 +85,12 @@ namespace Achievements
                 {
                     
 
-                    // The failed request stays first in the list for RetryRequest or DropRequest.
-                    RetryCallback();
+                    // The failed request stays first in the list for RetryRequest or DropRequest;
+                    // with no retry callback it is dropped.
+                    if (RetryCallback != null)
+                        RetryCallback();
+                    else
+                        DropRequest();
                 }
 
                 return -1;
