@@ -31,7 +31,7 @@ public class AppManager : MonoBehaviour
     void Start()
     {
         // A web request that failed all its retries asks whether to try again.
-        Singleton<WebServiceClient>.Instance.RetryCallback = () => MessageBox.Instance.Open(BinaryChoice.YesNo, "Could not reach the server.\nTry again?", null, Singleton<WebServiceClient>.Instance.RetryRequest, Singleton<WebServiceClient>.Instance.DropRequest, Vector3.zero);
+        Singleton<WebServiceClient>.Instance.RetryCallback = () => MessageBox.Instance.Open(MessageBoxType.YesNo, "Could not reach the server.\nTry again?", null, Singleton<WebServiceClient>.Instance.RetryRequest, Singleton<WebServiceClient>.Instance.DropRequest, Vector3.zero);
 
         Singleton<StageDataManager>.Instance.LoadStageListFile();
 

@@ -44,7 +44,7 @@ public class IABManager : MonoBehaviour, IBillingListener
 
 	public void IABFailedToPurchase(string message)
 	{
-		MessageBox.Instance.Open(BinaryChoice.OK, "Purchase failed.\n" + message, null, null, null, Vector3.zero);
+		MessageBox.Instance.Open(MessageBoxType.OK, "Purchase failed.\n" + message, null, null, null, Vector3.zero);
 	}
 
 	public void IABCancelledToPurchase(string message) { Debug.Log("IABCancelledToPurchase: " + message); }

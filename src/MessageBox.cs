@@ -24,15 +24,15 @@ public class MessageBox : MonoBehaviour
 		gameObject.SetActive(false);
 	}
 
-	public void Open(BinaryChoice kind, string text, Action onOk, Action onYes, Action onNo, Vector3 position)
+	public void Open(MessageBoxType kind, string text, Action onOk, Action onYes, Action onNo, Vector3 position)
 	{
 		this.onOk = onOk;
 		this.onYes = onYes;
 		this.onNo = onNo;
 		textLabel.text = text;
 
-		// Disabled(NORMAL/OK)은 OK 버튼만, Enabled(YesNo)는 Yes/No 버튼.
-		bool isYesNo = kind == BinaryChoice.Enabled;
+		// OK는 OK 버튼만, YesNo는 Yes/No 버튼.
+		bool isYesNo = kind == MessageBoxType.YesNo;
 		okButton.SetActive(!isYesNo);
 		yesButton.SetActive(isYesNo);
 		noButton.SetActive(isYesNo);

@@ -352,11 +352,11 @@ public class ResultDialog : MonoBehaviour
 			{
 				// rate 다이얼로그 출력.
 				MessageBox.Instance.Open(
-					(BinaryChoice.OkOnly),
+					MessageBoxType.YesNo,
 					Localization.Get("Common_RateGame"),
 					null,
-					(RateGame),
-					(NoRateGame),
+					RateGame,
+					NoRateGame,
 					Vector3.zero);
 			}
 		}

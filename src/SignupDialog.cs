@@ -43,28 +43,28 @@ public class SignupDialog : MonoBehaviour{
     {
 		if(string.IsNullOrEmpty(idInput.value))
 		{
-            MessageBox.Instance.Open(BinaryChoice.NORMAL, "[ID]를 입력해 주세요.", () =>
+            MessageBox.Instance.Open(MessageBoxType.OK, "[ID]를 입력해 주세요.", () =>
             {
 
             }, null, null, Vector3.zero);
         }
         else if (string.IsNullOrEmpty(passwordInput.value))
         {
-            MessageBox.Instance.Open(BinaryChoice.NORMAL, "[PW]를 입력해 주세요.", ()=>
+            MessageBox.Instance.Open(MessageBoxType.OK, "[PW]를 입력해 주세요.", ()=>
             {
 
             }, null, null, Vector3.zero);
         }
         else if (string.IsNullOrEmpty(passwordConfirmInput.value))
         {
-            MessageBox.Instance.Open(BinaryChoice.NORMAL, "[PW 확인]을 입력해\n주세요.", ()=>
+            MessageBox.Instance.Open(MessageBoxType.OK, "[PW 확인]을 입력해\n주세요.", ()=>
             {
 
             }, null, null, Vector3.zero);
         }
         else if (passwordInput.value != passwordConfirmInput.value)
         {
-            MessageBox.Instance.Open(BinaryChoice.NORMAL, "[PW]가 일치하지\n않습니다.", ()=>
+            MessageBox.Instance.Open(MessageBoxType.OK, "[PW]가 일치하지\n않습니다.", ()=>
             {
 
             }, null, null, Vector3.zero);
@@ -91,7 +91,7 @@ public class SignupDialog : MonoBehaviour{
                 }
                 else if (response.result_code == 301)     //아이디 중복
                 {
-                    MessageBox.Instance.Open(BinaryChoice.NORMAL, response.msg, () =>
+                    MessageBox.Instance.Open(MessageBoxType.OK, response.msg, () =>
                     {
 
                     }, null, null, Vector3.zero);

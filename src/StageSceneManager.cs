@@ -415,7 +415,7 @@ public class StageSceneManager : MonoBehaviour {
 		Vector3 pos = Vector3.zero;
 		Vector3Resetter.Reset(ref pos);
 		
-		MessageBox.Instance.Open(BinaryChoice.YesNo, Localization.Get("Stage_GoldIsNotEnough"),
+		MessageBox.Instance.Open(MessageBoxType.YesNo, Localization.Get("Stage_GoldIsNotEnough"),
 		                         null, () => {
 										OpenShopDialog();
 								} , () => {

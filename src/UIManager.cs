@@ -52,7 +52,7 @@ public class UIManager
 		Vector3Resetter.Reset(ref position);
 
 		MessageBox.Instance.Open(
-			BinaryChoice.OK, string.Empty,
+			MessageBoxType.OK, string.Empty,
 			delegate
 			{
 			},
@@ -146,7 +146,7 @@ public class UIManager
 					}
 
 					MessageBox.Instance.Open(
-						BinaryChoice.YESNO, Localization.Get("Common_QuitTheGame"), null,
+						MessageBoxType.YesNo, Localization.Get("Common_QuitTheGame"), null,
 						delegate {
 							Singleton<AnalyticsTracker>.Instance.OnClickQuit();
 						},
@@ -183,7 +183,7 @@ public class UIManager
 			Vector3Resetter.Reset(ref position);
 
 			MessageBox.Instance.Open(
-				BinaryChoice.OK, logString + "\n" + stackTrace,
+				MessageBoxType.OK, logString + "\n" + stackTrace,
 				delegate
 				{
 				},

@@ -1,14 +1,9 @@
 namespace Achievements
 {
- public enum BinaryChoice
+ public enum MessageBoxType
  {
-  Disabled = 0,
-  Enabled = 1,
-  NORMAL = Disabled,
-  OK = Disabled,
-  YesNo = Enabled,
-  YESNO = Enabled,
-  OkOnly = Enabled,
+  OK = 0,
+  YesNo = 1,
  }
 
  public struct ProviderCodes
