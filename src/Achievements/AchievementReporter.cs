@@ -52,22 +52,22 @@ namespace Achievements
 
             // Achievement comboCount
             if (Singleton<GameDataManager>.Instance.GetGameData().comboCount >= 1)
-                Singleton<AchievementDataManager>.Instance.UnlockAchievement(OptionSet.UseCombo, 1, PostAchievement_UseComboCallback);
+                Singleton<AchievementDataManager>.Instance.UnlockAchievement(AchievementType.UseCombo, 1, PostAchievement_UseComboCallback);
 
             // Achievement feverCount
             if (Singleton<GameDataManager>.Instance.GetGameData().feverCount >= 1)
-                Singleton<AchievementDataManager>.Instance.UnlockAchievement(OptionSet.UseFever, 1, PostAchievement_SuceedFeverCallback);
+                Singleton<AchievementDataManager>.Instance.UnlockAchievement(AchievementType.UseFever, 1, PostAchievement_SuceedFeverCallback);
 
             // Each fever threshold is unlocked separately, so a count of 100 calls all three.
             if (Singleton<GameDataManager>.Instance.GetGameData().feverCount >= 10)
-                Singleton<AchievementDataManager>.Instance.UnlockAchievement(OptionSet.UseFever, 10, PostAchievement_UseFever10Callback);
+                Singleton<AchievementDataManager>.Instance.UnlockAchievement(AchievementType.UseFever, 10, PostAchievement_UseFever10Callback);
 
             if (Singleton<GameDataManager>.Instance.GetGameData().feverCount >= 100)
-                Singleton<AchievementDataManager>.Instance.UnlockAchievement(OptionSet.UseFever, 100, PostAchievement_UseFever100Callback);
+                Singleton<AchievementDataManager>.Instance.UnlockAchievement(AchievementType.UseFever, 100, PostAchievement_UseFever100Callback);
 
             // Achievement pairCount
             if (Singleton<GameDataManager>.Instance.GetGameData().pairCount >= 1000)
-                Singleton<AchievementDataManager>.Instance.UnlockAchievement(OptionSet.Do1000Pair, 1000, PostAchievement_Pair1000Callback);
+                Singleton<AchievementDataManager>.Instance.UnlockAchievement(AchievementType.Do1000Pair, 1000, PostAchievement_Pair1000Callback);
 
             // Achievement stage every hundred stage open achive
             for (int i = 0; i < (int)(Singleton<GameDataManager>.Instance.GetGameData().OpenStage - 1); ++i)
@@ -76,17 +76,17 @@ namespace Achievements
                 // calls with 1, 100 and 200.
                 if (i == 0 || (i + 1) % 100 == 0)
                 {
-                    Singleton<AchievementDataManager>.Instance.UnlockAchievement(OptionSet.ClearStage2, i + 1, PostAchievement_Stage2Callback);
+                    Singleton<AchievementDataManager>.Instance.UnlockAchievement(AchievementType.ClearStage2, i + 1, PostAchievement_Stage2Callback);
                 }
             }
 
             // Achievement stageCount
             if (Singleton<GameDataManager>.Instance.GetGameData().stageCount >= 1000)
-                Singleton<AchievementDataManager>.Instance.UnlockAchievement(OptionSet.ClearStage4, 1000, PostAchievement_Stage1000Callback);
+                Singleton<AchievementDataManager>.Instance.UnlockAchievement(AchievementType.ClearStage4, 1000, PostAchievement_Stage1000Callback);
 
             // Achievement Perfect
             if (totalScore >= 1500)
-                Singleton<AchievementDataManager>.Instance.UnlockAchievement(OptionSet.ClearPuzzle, 1500, PostAchievement_ClearPuzzleCallback);
+                Singleton<AchievementDataManager>.Instance.UnlockAchievement(AchievementType.ClearPuzzle, 1500, PostAchievement_ClearPuzzleCallback);
         }
 
         public void InitializePlatform()

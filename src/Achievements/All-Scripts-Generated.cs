@@ -33,20 +33,14 @@ namespace Achievements
   On = 1,
  }
 
- public enum OptionSet
+ public enum AchievementType
  {
-  Option1 = 0,
-  Option2 = 1,
-  Option3 = 2,
-  Option4 = 3,
-  Option5 = 4,
-  Option6 = 5,
-  UseCombo = Option1,
-  UseFever = Option2,
-  Do1000Pair = Option3,
-  ClearStage2 = Option4,
-  ClearStage4 = Option5,
-  ClearPuzzle = Option6,
+  UseCombo = 0,
+  UseFever = 1,
+  Do1000Pair = 2,
+  ClearStage2 = 3,
+  ClearStage4 = 4,
+  ClearPuzzle = 5,
  }
 
  public interface IReportingService
