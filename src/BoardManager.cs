@@ -99,8 +99,8 @@ public class BoardManager : MonoBehaviour {
 	}
 
 	// x runs leftwards across the screen and z down it, so that PathManager's pieces face the way
-	// the line goes: PathFinder's x - 1 move (Stage0) gets the right-facing pieces, z - 1
-	// (Stage1) the top-facing ones.
+	// the line goes: PathFinder's x - 1 move (Right) gets the right-facing pieces, z - 1
+	// (Up) the top-facing ones.
 	public static Vector3 GetWorldSpacePostion(BoardPosition position) {
 		return new Vector3(-position.x * TILE_WIDTH, -position.z * TILE_HEIGHT, 0f);
 	}

@@ -47,33 +47,33 @@ public class PathManager : MonoBehaviour {
     /// </summary>
     public IEnumerator DrawPath(List<PathStep> matchPath, Action onFinished) {
         List<GameObject> pathLines = new List<GameObject>();
-        ProgressLevel lastDirection = ProgressLevel.Unset;
+        PathDirection lastDirection = PathDirection.Unset;
         GameObject instantiatedGameObject = GameObjectHolder.Value;
         GameObject currentPrefab = GameObjectHolder.Value;
         for (int i = matchPath.Count - 1; i >= 0 ; i--) {
-            ProgressLevel currentDirection = matchPath[i].Direction;
+            PathDirection currentDirection = matchPath[i].Direction;
 
             // Unset marks the final step. Its end piece follows the direction of the step visited
             // just before it, and is only chosen at index 0.
-            if (currentDirection == ProgressLevel.Unset) {
-                if (lastDirection == ProgressLevel.Stage0) {
+            if (currentDirection == PathDirection.Unset) {
+                if (lastDirection == PathDirection.Right) {
                     if (i == 0) {
                         instantiatedGameObject = _pathLeftHeadLinePrefab;
                     }
-                } else if (lastDirection == ProgressLevel.Stage3) {
+                } else if (lastDirection == PathDirection.Left) {
                     if (i == 0) {
                         instantiatedGameObject = _pathRightHeadLinePrefab;
                     }
-                } else if (lastDirection == ProgressLevel.Stage2) {
+                } else if (lastDirection == PathDirection.Down) {
                     if (i == 0) {
                         instantiatedGameObject = _pathTopHeadLinePrefab;
                     }
-                } else if (lastDirection == ProgressLevel.Stage1) {
+                } else if (lastDirection == PathDirection.Up) {
                     if (i == 0) {
                         instantiatedGameObject = _pathBottomHeadLinePrefab;
                     }
                 }
-            } else if (currentDirection == ProgressLevel.Stage0) {
+            } else if (currentDirection == PathDirection.Right) {
                 // The starting end piece is picked by the first direction in the walk.
                 if (i == matchPath.Count - 1) {
                     instantiatedGameObject = _pathRightHeadLinePrefab;
@@ -81,47 +81,47 @@ public class PathManager : MonoBehaviour {
 
                 // The same direction as the previous step gives a straight piece and a turn gives
                 // a corner. Any other pair keeps the piece chosen for the step before.
-                if (lastDirection == ProgressLevel.Unset || lastDirection == ProgressLevel.Stage0) {
+                if (lastDirection == PathDirection.Unset || lastDirection == PathDirection.Right) {
                     currentPrefab = _pathHLinePrefab;
-                } else if (lastDirection == ProgressLevel.Stage1) {
+                } else if (lastDirection == PathDirection.Up) {
                     currentPrefab = _pathRightBottomLinePrefab;
-                } else if (lastDirection == ProgressLevel.Stage2) {
+                } else if (lastDirection == PathDirection.Down) {
                     currentPrefab = _pathRightTopLinePrefab;
                 }
-            } else if (currentDirection == ProgressLevel.Stage1) {
+            } else if (currentDirection == PathDirection.Up) {
                 if (i == matchPath.Count - 1) {
                     instantiatedGameObject = _pathTopHeadLinePrefab;
                 }
 
-                if (lastDirection == ProgressLevel.Unset || lastDirection == ProgressLevel.Stage1) {
+                if (lastDirection == PathDirection.Unset || lastDirection == PathDirection.Up) {
                     currentPrefab = _pathVLinePrefab;
-                } else if (lastDirection == ProgressLevel.Stage0) {
+                } else if (lastDirection == PathDirection.Right) {
                     currentPrefab = _pathLeftTopLinePrefab;
-                } else if (lastDirection == ProgressLevel.Stage3) {
+                } else if (lastDirection == PathDirection.Left) {
                     currentPrefab = _pathRightTopLinePrefab;
                 }
-            } else if (currentDirection == ProgressLevel.Stage2) {
+            } else if (currentDirection == PathDirection.Down) {
                 if (i == matchPath.Count - 1) {
                     instantiatedGameObject = _pathBottomHeadLinePrefab;
                 }
 
-                if (lastDirection == ProgressLevel.Unset || lastDirection == ProgressLevel.Stage2) {
+                if (lastDirection == PathDirection.Unset || lastDirection == PathDirection.Down) {
                     currentPrefab = _pathVLinePrefab;
-                } else if (lastDirection == ProgressLevel.Stage0) {
+                } else if (lastDirection == PathDirection.Right) {
                     currentPrefab = _pathLeftBottomLinePrefab;
-                } else if (lastDirection == ProgressLevel.Stage3) {
+                } else if (lastDirection == PathDirection.Left) {
                     currentPrefab = _pathRightBottomLinePrefab;
                 }
-            } else if (currentDirection == ProgressLevel.Stage3) {
+            } else if (currentDirection == PathDirection.Left) {
                 if (i == matchPath.Count - 1) {
                     instantiatedGameObject = _pathLeftHeadLinePrefab;
                 }
 
-                if (lastDirection == ProgressLevel.Unset || lastDirection == ProgressLevel.Stage3) {
+                if (lastDirection == PathDirection.Unset || lastDirection == PathDirection.Left) {
                     currentPrefab = _pathHLinePrefab;
-                } else if (lastDirection == ProgressLevel.Stage1) {
+                } else if (lastDirection == PathDirection.Up) {
                     currentPrefab = _pathLeftBottomLinePrefab;
-                } else if (lastDirection == ProgressLevel.Stage2) {
+                } else if (lastDirection == PathDirection.Down) {
                     currentPrefab = _pathLeftTopLinePrefab;
                 }
             }

@@ -26,7 +26,7 @@ public class PathFinderTests
         Assert.True(Find(tiles, 1, 1, 1, 3) >= 0);
         var route = Singleton<PathFinder>.Instance.GetRoutes();
         Assert.Equal(3, route.Count);
-        Assert.Equal(ProgressLevel.Unset, route[0].Direction);
+        Assert.Equal(PathDirection.Unset, route[0].Direction);
         Assert.Equal(new[] { 1, 3 }, new[] { route[0].X, route[0].Y });
         Assert.Equal(new[] { 1, 1 }, new[] { route[route.Count - 1].X, route[route.Count - 1].Y });
     }

@@ -15,16 +15,16 @@ namespace Achievements
   public const string KgCode = "KG";
  }
 
- public enum ProgressLevel
+ public enum PathDirection
  {
   /// <summary>
-  /// Unset is -1, so default(ProgressLevel), which is zero, means Stage0, not Unset.
+  /// Unset is -1, so default(PathDirection), which is zero, means Right, not Unset.
   /// </summary>
   Unset = -1,
-  Stage0 = 0,
-  Stage1 = 1,
-  Stage2 = 2,
-  Stage3 = 3,
+  Right = 0,
+  Up = 1,
+  Down = 2,
+  Left = 3,
  }
 
  internal enum SwitchState

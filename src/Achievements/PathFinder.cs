@@ -18,11 +18,11 @@
          /// </summary>
          int[,] vd = new int[,] { { -1, 0, 0, 1 }, { 0, -1, 1, 0 }, { 1, 0, 0, -1 }, { 0, 1, -1, 0 } };
          int[,] valid_dd = new int[,] { { 0, -1, 1, 0 }, { 1, 0, 0, -1 }, { 0, 1, -1, 0 }, { -1, 0, 0, 1 } };
-         ProgressLevel[,] dir2Dir = new ProgressLevel[,]
-         {{ ProgressLevel.Stage0,ProgressLevel.Stage1,ProgressLevel.Stage2,ProgressLevel.Stage3},
-         { ProgressLevel.Stage2,ProgressLevel.Stage0, ProgressLevel.Stage3,ProgressLevel.Stage1,},
-          { ProgressLevel.Stage3,ProgressLevel.Stage2,ProgressLevel.Stage1,ProgressLevel.Stage0,},
-          {ProgressLevel.Stage1,ProgressLevel.Stage3,ProgressLevel.Stage0,ProgressLevel.Stage2,}};
+         PathDirection[,] dir2Dir = new PathDirection[,]
+         {{ PathDirection.Right,PathDirection.Up,PathDirection.Down,PathDirection.Left},
+         { PathDirection.Down,PathDirection.Right, PathDirection.Left,PathDirection.Up,},
+          { PathDirection.Left,PathDirection.Down,PathDirection.Up,PathDirection.Right,},
+          {PathDirection.Up,PathDirection.Left,PathDirection.Right,PathDirection.Down,}};
 
          List<PathStep>[] traces = ListArrayFactory.CreateArray(4);
 
@@ -97,7 +97,7 @@
                  if(allTiles[x, z].TileCode == tileCode)
                  {
                      PathStep add = new PathStep();
-                     add.Initialize(ProgressLevel.Unset, faceIndex, x, z);
+                     add.Initialize(PathDirection.Unset, faceIndex, x, z);
                      traces[dir].Add(add);
                      finished = true;
                      return true;

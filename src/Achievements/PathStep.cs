@@ -4,12 +4,12 @@ namespace Achievements {
     /// Unset at index 0 marks the end.
     /// </summary>
     public class PathStep {
-        private ProgressLevel _direction;
+        private PathDirection _direction;
         private int _face;
         private int _x;
         private int _y;
 
-        public ProgressLevel Direction {
+        public PathDirection Direction {
             get { return _direction; }
             set { _direction = value; }
         }
@@ -29,7 +29,7 @@ namespace Achievements {
             set { _y = value; }
         }
 
-        public void Initialize(ProgressLevel mDirection, int mFace, int mX, int mY) {
+        public void Initialize(PathDirection mDirection, int mFace, int mX, int mY) {
             this.Direction = mDirection;
             this.Face = mFace;
             this.X = mX;
