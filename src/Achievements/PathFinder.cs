@@ -13,11 +13,11 @@
          int bestTraceIndex;
          private BoardPosition endPoint;
          /// <summary>
-         /// Row dir gives the x offsets of the four moves in the order tried; valid_dd gives the z
+         /// Row dir of moveX gives the x offsets of the four moves in the order tried, and moveZ the z
          /// offsets. Orientation 0 tries (-1,0), (0,-1), (0,1), (1,0).
          /// </summary>
-         int[,] vd = new int[,] { { -1, 0, 0, 1 }, { 0, -1, 1, 0 }, { 1, 0, 0, -1 }, { 0, 1, -1, 0 } };
-         int[,] valid_dd = new int[,] { { 0, -1, 1, 0 }, { 1, 0, 0, -1 }, { 0, 1, -1, 0 }, { -1, 0, 0, 1 } };
+         int[,] moveX = new int[,] { { -1, 0, 0, 1 }, { 0, -1, 1, 0 }, { 1, 0, 0, -1 }, { 0, 1, -1, 0 } };
+         int[,] moveZ = new int[,] { { 0, -1, 1, 0 }, { 1, 0, 0, -1 }, { 0, 1, -1, 0 }, { -1, 0, 0, 1 } };
          PathDirection[,] dir2Dir = new PathDirection[,]
          {{ PathDirection.Right,PathDirection.Up,PathDirection.Down,PathDirection.Left},
          { PathDirection.Down,PathDirection.Right, PathDirection.Left,PathDirection.Up,},
@@ -43,7 +43,7 @@
              return traces[bestTraceIndex];
          }
 
-         public int FindBestRoute(Tile[,] allTiles,int faceIndex,Tile startTile,Tile endTile, int atBorderId=-1,int transTimes=0)
+         public int FindBestRoute(Tile[,] allTiles,int faceIndex,Tile startTile,Tile endTile, int lastMove=no_dir,int transTimes=0)
          {
              int tileCode = startTile.TileCode;
              int x= startTile.Point.x;
@@ -54,7 +54,7 @@
              endPoint.z = endTile.Point.z;
              for (int dir = 0; dir < 4; dir++)
              {
-               bool  valid=  Search(dir,allTiles, faceIndex, tileCode, x, z, atBorderId, transTimes);
+               bool  valid=  Search(dir,allTiles, faceIndex, tileCode, x, z, lastMove, transTimes);
                  // Ties keep the lower orientation. The result is -1 when no orientation reaches
                  // the end.
                  if(valid && traces[dir].Count<minLen)
@@ -67,11 +67,11 @@
          }
 
 
-         public bool Search(int dir ,Tile[,] allTiles, int faceIndex, int tileCode,int x,int z,int atBorderId = -1,int transTimes = 0)
+         public bool Search(int dir ,Tile[,] allTiles, int faceIndex, int tileCode,int x,int z,int lastMove = no_dir,int transTimes = 0)
          {
-             // Only the top-level call, with atBorderId -1, clears this trace and the visited
+             // Only the top-level call, with lastMove no_dir, clears this trace and the visited
              // marks.
-             if (atBorderId == -1)
+             if (lastMove == no_dir)
              {
                  traces[dir].Clear();
                  finished = false;
@@ -92,7 +92,7 @@
                  return false; //超了三次转移,猜测可能存在瓶颈区域，不允许出现这种情况，否则这棋无法游玩
              }
 
-             if (endPoint.x == x && endPoint.z == z && atBorderId != -1)
+             if (endPoint.x == x && endPoint.z == z && lastMove != no_dir)
              {
                  if(allTiles[x, z].TileCode == tileCode)
                  {
@@ -106,8 +106,8 @@
              hasCameTo[faceIndex, x, z] = true;
              for (int i = 0; i < 4; i++)
              {
-                 int nx = x + vd[dir,i];
-                 int nz = z + valid_dd[dir, i];
+                 int nx = x + moveX[dir,i];
+                 int nz = z + moveZ[dir, i];
                  if (nx < 0 || nx >= height || nz < 0  || nz >= width) 
                  {
                      continue; //超过地图范围
@@ -119,15 +119,15 @@
                  // Non-empty cells block the way, except the end cell when its code matches.
                  if (allTiles[nx, nz].Type != ETileType.Empty && !(allTiles[nx, nz].TileCode ==tileCode && endPoint.x == nx && endPoint.z == nz )) 
                      continue;
-                 if (atBorderId == i)
+                 if (lastMove == i)
                  {
-                     bool ret = Search(dir,allTiles, faceIndex, tileCode, nx, nz, i, transTimes);
+                     Search(dir,allTiles, faceIndex, tileCode, nx, nz, i, transTimes);
                  }
                  else
                  {
                      // A move index that differs from the one used to get here counts as a change.
-                     // The first move always counts, because atBorderId starts at -1.
-                     bool ret = Search(dir,allTiles, faceIndex, tileCode, nx, nz, i, transTimes+1);
+                     // The first move always counts, because lastMove starts at no_dir.
+                     Search(dir,allTiles, faceIndex, tileCode, nx, nz, i, transTimes+1);
                  }
                  if (finished)
                  {
