@@ -48,8 +48,8 @@ public class PathManager : MonoBehaviour {
     public IEnumerator DrawPath(List<PathStep> matchPath, Action onFinished) {
         List<GameObject> pathLines = new List<GameObject>();
         PathDirection lastDirection = PathDirection.Unset;
-        GameObject instantiatedGameObject = GameObjectHolder.Value;
-        GameObject currentPrefab = GameObjectHolder.Value;
+        GameObject instantiatedGameObject = null;
+        GameObject currentPrefab = null;
         for (int i = matchPath.Count - 1; i >= 0 ; i--) {
             PathDirection currentDirection = matchPath[i].Direction;
 

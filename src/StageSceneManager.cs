@@ -413,7 +413,6 @@ public class StageSceneManager : MonoBehaviour {
 
 		// 경고 모드.
 		Vector3 pos = Vector3.zero;
-		Vector3Resetter.Reset(ref pos);
 		
 		MessageBox.Instance.Open(MessageBoxType.YesNo, Localization.Get("Stage_GoldIsNotEnough"),
 		                         null, () => {

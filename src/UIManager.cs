@@ -49,7 +49,6 @@ public class UIManager
 	public void ShowMessageBox()
 	{
 		var position = default(Vector3);
-		Vector3Resetter.Reset(ref position);
 
 		MessageBox.Instance.Open(
 			MessageBoxType.OK, string.Empty,
@@ -180,7 +179,6 @@ public class UIManager
 	{
 		if (type == LogType.Exception) {
 			var position = default(Vector3);
-			Vector3Resetter.Reset(ref position);
 
 			MessageBox.Instance.Open(
 				MessageBoxType.OK, logString + "\n" + stackTrace,

@@ -30,17 +30,4 @@ namespace Achievements
         public BoardPosition Point;
         public ETileType Type;
     }
-
-    public static class ListArrayFactory
-    {
-        public static System.Collections.Generic.List<PathStep>[] CreateArray(int count)
-        {
-            return new System.Collections.Generic.List<PathStep>[count];
-        }
-    }
-
-    public static class GameObjectHolder
-    {
-        public static readonly UnityEngine.GameObject Value = null;
-    }
 }

@@ -24,7 +24,7 @@
           { PathDirection.Left,PathDirection.Down,PathDirection.Up,PathDirection.Right,},
           {PathDirection.Up,PathDirection.Left,PathDirection.Right,PathDirection.Down,}};
 
-         List<PathStep>[] traces = ListArrayFactory.CreateArray(4);
+         List<PathStep>[] traces = new List<PathStep>[4];
 
          public void Initialize(int height,int width)
          {
