@@ -21,7 +21,7 @@ public class PauseDialog : MonoBehaviour {
 	public void Open(Action onOk, Action onClose, bool isShowTouchBlock) {
 		IsOpened = true;
 		closeDelegate = onClose;
-		boardManager.StageState.State = StateController.ControllerState.Failed;
+		boardManager.StageState.State = StateController.ControllerState.Paused;
 		gameObject.SetActive(true);
 	}
 

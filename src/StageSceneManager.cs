@@ -409,7 +409,7 @@ public class StageSceneManager : MonoBehaviour {
 		// When coins run short, this pauses the board and asks about the shop. "Yes" opens the
 		// shop, which resumes the game on close. "No" resumes it directly. Callers get false and
 		// must not spend.
-		boardMgr.StageState.State = StateController.ControllerState.Failed;
+		boardMgr.StageState.State = StateController.ControllerState.Paused;
 
 		// 경고 모드.
 		Vector3 pos = Vector3.zero;
@@ -450,8 +450,8 @@ public class StageSceneManager : MonoBehaviour {
 	/// </summary>
 	void Pause()
 	{
-		// Failed is used as the paused state here, and Play sets it back to Active.
-		boardMgr.StageState.State = StateController.ControllerState.Failed;
+		// Play sets it back to Active.
+		boardMgr.StageState.State = StateController.ControllerState.Paused;
 	}
 	
 	/// <summary>
