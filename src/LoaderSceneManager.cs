@@ -49,7 +49,7 @@ public class LoaderSceneManager : MonoBehaviour {
 		PlayerPrefs.SetString("Language", language);
 
 
-		AsyncOperation async = Resources.UnloadUnusedAssets();
+		Resources.UnloadUnusedAssets();
 	}
 
 	// Set the CI image
@@ -59,7 +59,7 @@ public class LoaderSceneManager : MonoBehaviour {
 		yield return new WaitForSeconds(1.0f);
 		
 		var tween = TweenAlpha.Begin (googlePlayObject, 0.5f, 0.0f);
-		EventDelegate onStop = EventDelegate.Set (tween.onFinished, delegate() {
+		EventDelegate.Set (tween.onFinished, delegate() {
 			googlePlayObject.SetActive(false);
 		});
 		
@@ -75,11 +75,11 @@ public class LoaderSceneManager : MonoBehaviour {
 	{
 		if (isEnabledCISprite)
 		{
-			AsyncOperation async = Application.LoadLevelAsync("Prev");
+			Application.LoadLevelAsync("Prev");
 		}
 		else
 		{
-			AsyncOperation async = Application.LoadLevelAsync("TitleScene");
+			Application.LoadLevelAsync("TitleScene");
 		}
 	}
 }

@@ -36,7 +36,7 @@ public class SignupDialog : MonoBehaviour{
 	public void ShowMainScene()
 	{
         UIManager.Instance.ShowLoading();
-        AsyncOperation progress = Application.LoadLevelAsync("MainScene");
+        Application.LoadLevelAsync("MainScene");
 	}
 
     public void OnClickUserSignupConfirm()

@@ -106,11 +106,11 @@ public class StageSceneManager : MonoBehaviour {
 	
 		// 찾기 쉬운 블록에 힌트 줌.
 		// 코인이 없으면 상점 이동으로 !
-		if (!IsEnoughCoin((int)RewardTables.HINT_COIN_DECREASE))
+		if (!IsEnoughCoin(RewardTables.HINT_COIN_DECREASE))
 			return;
 		
 		// 코인 소모.
-		AddCoin(-(int)RewardTables.HINT_COIN_DECREASE);
+		AddCoin(-RewardTables.HINT_COIN_DECREASE);
 		
 		Framework.Sound.SoundManager.Instance.PlayOneShot("stage_item_use");
 		boardMgr.EnableHintMode();
@@ -186,7 +186,7 @@ public class StageSceneManager : MonoBehaviour {
 		}
 		else
 		{
-			if (IsEnoughCoin((int)RewardTables.SHUFFLE_COIN_DECREASE))
+			if (IsEnoughCoin(RewardTables.SHUFFLE_COIN_DECREASE))
 			{
 				// Set before the shuffle starts, so the board check above rejects further shuffles
 				// until the flag is cleared.
@@ -217,11 +217,11 @@ public class StageSceneManager : MonoBehaviour {
 		}
 	
 		// Coins are spent only after the check passes. The save then keeps the purchase.
-		if (IsEnoughCoin((int)RewardTables.BOMB_COIN_DECREASE))
+		if (IsEnoughCoin(RewardTables.BOMB_COIN_DECREASE))
 		{
 			Framework.Sound.SoundManager.Instance.PlayOneShot("stage_item_use");
 			boardMgr.EnableBombMode();
-			AddCoin(-(int)RewardTables.BOMB_COIN_DECREASE);
+			AddCoin(-RewardTables.BOMB_COIN_DECREASE);
 			
 			Singleton<GameDataManager>.Instance.SaveGameDataFile(true);
 		
@@ -243,11 +243,11 @@ public class StageSceneManager : MonoBehaviour {
 		}
 
 		// 시간 조절 가능한 경우만 사용 가능.
-		if (IsEnoughCoin((int)RewardTables.TIME_COIN_DECREASE))
+		if (IsEnoughCoin(RewardTables.TIME_COIN_DECREASE))
 		{
 			Framework.Sound.SoundManager.Instance.PlayOneShot("stage_item_use");
 			boardMgr.IncreaseRemainTime(10f);
-			AddCoin(-(int)RewardTables.TIME_COIN_DECREASE);
+			AddCoin(-RewardTables.TIME_COIN_DECREASE);
 			
 			Singleton<GameDataManager>.Instance.SaveGameDataFile(true);
 		

@@ -70,7 +70,7 @@ namespace Achievements
                 Singleton<AchievementDataManager>.Instance.UnlockAchievement(AchievementType.Do1000Pair, 1000, PostAchievement_Pair1000Callback);
 
             // Achievement stage every hundred stage open achive
-            for (int i = 0; i < (int)(Singleton<GameDataManager>.Instance.GetGameData().OpenStage - 1); ++i)
+            for (int i = 0; i < Singleton<GameDataManager>.Instance.GetGameData().OpenStage - 1; ++i)
             {
                 // Unlocks at stage 1 and then at every hundredth stage. For example, OpenStage 251
                 // calls with 1, 100 and 200.

@@ -13,8 +13,8 @@ namespace Achievements
         {
             byte[] source = Encoding.UTF8.GetBytes(text);
 
-            MD5 sha1 = MD5.Create();
-            byte[] bytes = sha1.ComputeHash(source);
+            MD5 md5 = MD5.Create();
+            byte[] bytes = md5.ComputeHash(source);
 
             return AnalyticsTracker.Instance.ToHexString(bytes,false);
         }

@@ -47,7 +47,7 @@ namespace Achievements
             request.State = 0;
             request.Thread = new Thread(request.ThreadProcess);
 
-            int index = requestList.Add(request);
+            requestList.Add(request);
 
             request.Thread.Start();
         }
@@ -103,8 +103,6 @@ namespace Achievements
                 request.Thread.Abort();
                 request.Thread = null;
             }
-
-            request = null;
 
             requestList.RemoveAt(0);
 
