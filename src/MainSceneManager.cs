@@ -94,7 +94,7 @@ public class MainSceneManager : MonoBehaviour {
         // scene.
         if (Singleton<LoginState>.Instance.IsFirstStartMainScene)
         {
-            SetOptionDialog();
+            ShowHowToPlayDialog();
         }
     }
 
@@ -650,9 +650,9 @@ public class MainSceneManager : MonoBehaviour {
         }
     } 
     /// <summary>
-    /// Sets the option dialog.
+    /// Shows the how-to-play dialog.
     /// </summary>
-    void SetOptionDialog()
+    void ShowHowToPlayDialog()
     {
         //게임방법 팝업 띄우기
         GameObject howToPlayDialogObject = NGUITools.AddChild(dialogsObject, howToPlayDialogPrefab);
